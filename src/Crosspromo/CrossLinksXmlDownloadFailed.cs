@@ -1,0 +1,7 @@
+namespace Crosspromo
+{
+	/// <summary>
+	/// Called on failure, without any details about the cause.
+	/// </summary>
+	public delegate void CrossLinksXmlDownloadFailed();
+}
