@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Networking;
 using Newtonsoft.Json;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine.UI;

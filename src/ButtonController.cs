@@ -1,4 +1,5 @@
 using UnityEngine;
+using AppodealAds.Unity.Api;
 using System;
 using System.Collections.Generic;
 
@@ -47,9 +48,10 @@ public class ButtonController : MonoBehaviour
 
     private void SubscribeAds()
     {
-       // The ad source is null here, so the foreach that follows throws when Awake calls this
-       // method.
-       IEnumerable<IAdvertisment> ads = null;
+       // The banner is the one ad shown; the ad service tells it when it appears.
+       var banner = new BannerAdvertisment();
+       Appodeal.setBannerCallbacks(banner);
+       IEnumerable<IAdvertisment> ads = new IAdvertisment[] { banner };
 
         foreach (IAdvertisment ad in ads)
         {
@@ -59,7 +61,7 @@ public class ButtonController : MonoBehaviour
         }
     }   
 
-    private bool ButtonPressed() { return true; }
+    private bool ButtonPressed() { return Input.GetKeyDown(KeyCode.Escape); }
 
     private void CloseTopmostAd()
     {

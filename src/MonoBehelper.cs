@@ -8,10 +8,10 @@ public static class MonoBehelper
         return obj.gameObject.activeSelf;
     }
 
-    public static bool Visible(this MonoBehaviour obj, bool val)
+    public static bool Visible(this MonoBehaviour obj, bool value)
     {
-        obj.gameObject.SetActive(val);
-        return val;
+        obj.gameObject.SetActive(value);
+        return value;
     }
 
     public static void ToggleVisibility(this MonoBehaviour obj)

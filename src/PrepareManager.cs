@@ -34,6 +34,7 @@ public class PrepareManager
 
         PanelHolder.Set(Panels.Prepare);
         _prepearePanel = PanelHolder.Current as PreparingPanel;
+        _playButton = PreparingPanel.playBtn.GetComponent<Button>();
         // These handlers are subscribed here and never removed in this class, so the panel keeps
         // calling into this instance after the match starts.
         _prepearePanel.Play += PreparingPanel_PlayClick;
@@ -160,6 +161,13 @@ public class PrepareManager
         }
 
         SpawnRestShips();
+        ShowPlayOnceAllShipsOnField();
+    }
+
+    private void ShowPlayOnceAllShipsOnField()
+    {
+        if (AllShipsOnField)
+            _playButton.Visible(true);
     }
 
     private void RemoveFromField(Ship ship)
@@ -174,6 +182,7 @@ public class PrepareManager
         {
             _dock.ReturnBack(ship);
         }
+        ShowPlayOnceAllShipsOnField();
     }
 
     private void GetCopyOf(Ship ship)

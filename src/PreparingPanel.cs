@@ -51,7 +51,7 @@ public class PreparingPanel : Panel {
     }
 
     void OnEnable() {
-        for (int i = 0; i < this._buttons.Length; i++) {
+        for (int i = 0; i < this._corButtons.Length; i++) {
             var btn = this._buttons[i];
             var truePos = this._corButtons[i];
             // Button i starts 6 + i units below its stored spot and slides up. For example, the

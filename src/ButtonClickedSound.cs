@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Makes the scene's hit, lose and win sounds reachable from anywhere.
+/// </summary>
+public class ButtonClickedSound : MonoBehaviour
+{
+    public static AudioSource shSound;
+    public static AudioSource loseSound;
+    public static AudioSource winSound;
+
+    public AudioSource shotSource;
+    public AudioSource loseSource;
+    public AudioSource winSource;
+
+    void Awake()
+    {
+        shSound = shotSource;
+        loseSound = loseSource;
+        winSound = winSource;
+    }
+}

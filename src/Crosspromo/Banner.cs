@@ -1,0 +1,8 @@
+namespace Crosspromo
+{
+	public class Banner
+	{
+		public string ButtonURL;
+		public string ImageURL;
+	}
+}
