@@ -13,6 +13,7 @@ public static class Program
         Scenes.Register();
         Engine.LoadScene(args.Length > 0 ? args[0] : "SplashScene");
         Engine.Frame();
+        Console.Write(Show.Scene());
 
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
@@ -53,7 +54,11 @@ public static class Program
                 Press(words[1], words.Length > 2 ? words[2] : null);
                 break;
             case "type":
-                Find<Text>(words[1]).text = string.Join(" ", words.Skip(2));
+                Text field = Find<Text>(words[1]);
+                if (field == null)
+                    Console.WriteLine("no active text " + words[1]);
+                else
+                    field.text = string.Join(" ", words.Skip(2));
                 break;
             case "key":
                 Engine.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
@@ -93,6 +98,6 @@ public static class Program
 
     private static T Find<T>(string name) where T : Component
     {
-        return Engine.SceneObjects.First(go => go.name == name && go.activeInHierarchy).GetComponent<T>();
+        return Engine.SceneObjects.Where(go => go.name == name && go.activeInHierarchy).Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
     }
 }
