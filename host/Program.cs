@@ -75,9 +75,7 @@ public static class Program
                 return;
         }
         // A scene loaded at the end of the frame gets its first frame too, so its Start has run.
-        string scene = Engine.SceneName;
-        Engine.Frame();
-        if (scene != Engine.SceneName)
+        if (Engine.Frame())
             Engine.Frame();
     }
 

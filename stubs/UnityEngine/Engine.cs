@@ -344,9 +344,9 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: Start for what is new, the pointer's and keys' events, FixedUpdate, Update, the
-        /// coroutines, and at its end a scene load that was asked for.
+        /// coroutines, and at its end a scene load that was asked for; true when it loaded one.
         /// </summary>
-        public static void Frame()
+        public static bool Frame()
         {
             FrameCount++;
             Time += FrameTime;
@@ -368,8 +368,10 @@ namespace UnityEngine
             RunRoutines();
             KeysDown.Clear();
 
-            if (_pendingScene != null)
-                LoadScene(_pendingScene);
+            if (_pendingScene == null)
+                return false;
+            LoadScene(_pendingScene);
+            return true;
         }
         #endregion
 

@@ -15,6 +15,13 @@ public static class TestGame
         Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", prefs);
         Engine.Reset();
         UnityEngine.Random.InitState(seed);
+        // The game's statics as a fresh start of the program has them.
+        InGameController.gameMode = InGameController.gameOverMode = false;
+        InGameController.permissionCollider = true;
+        InGameLocalisation.textSkill = false;
+        SoundScript._voiceOnOff = Vibration._vibroOnOff = true;
+        RateGamePlusLocalisation.onetimeCheck = true;
+        Level.currLevel = 0;
         Scenes.Register();
         Engine.LoadScene(scene);
         Engine.Frame();
@@ -48,5 +55,66 @@ public static class TestGame
         CultureInfo.CurrentUICulture = new CultureInfo(culture);
         try { action(); }
         finally { CultureInfo.CurrentUICulture = before; }
+    }
+}
+
+/// <summary>
+/// A quick game as a player reaches it: the menu, a difficulty, a mode, then the placement.
+/// </summary>
+public static class TestMatch
+{
+    public static void Placement(string difficulty = "Easy", string mode = "Classic")
+    {
+        TestGame.Start("MainScene");
+        // Auto-placement refuses a second press within half a second, even from an earlier game.
+        TestGame.Run("press FastGame", "press " + difficulty, "press " + mode, "wait 0.5");
+    }
+
+    public static void Started(string difficulty = "Easy", string mode = "Classic")
+    {
+        Placement(difficulty, mode);
+        TestGame.Run("press Auto", "press Play");
+    }
+
+    public static Field PlayerField { get { return Fields().First(f => f.transform.position.x < 0); } }
+
+    public static Field EnemyField { get { return Fields().First(f => f.transform.position.x > 0); } }
+
+    public static Field[] Fields()
+    {
+        return Engine.SceneObjects.Select(go => go.GetComponent<Field>()).Where(f => f != null && f.Grid != null).ToArray();
+    }
+
+    public static void Click(Field field, Point p, float wait = 0)
+    {
+        Vector3 v = field.PointToCell(p).transform.position;
+        TestGame.Run(string.Format(CultureInfo.InvariantCulture, "click {0} {1}", v.x, v.y));
+        if (wait > 0)
+            TestGame.Run(string.Format(CultureInfo.InvariantCulture, "wait {0}", wait));
+    }
+
+    public static string Drag(Vector3 from, Vector3 to)
+    {
+        return string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2} {3}", from.x, from.y, to.x, to.y);
+    }
+
+    public static Ship DockShip(string name)
+    {
+        return Level.Dock.Ships.First(s => s.Name == name && !s.IsOnField);
+    }
+
+    /// <summary>Marks of a type shown on a cell.</summary>
+    public static int MarksOn(Field field, Point p, MarkType type)
+    {
+        Vector3 v = field.PointToCell(p).transform.position;
+        return Engine.SceneObjects
+            .Select(go => go.GetComponent<Mark>())
+            .Count(m => m != null && m.gameObject.activeInHierarchy && m.Type == type
+                && m.transform.position.x == v.x && m.transform.position.y == v.y);
+    }
+
+    public static int Said(string line)
+    {
+        return Engine.Lines.Count(l => l == line);
     }
 }
