@@ -40,7 +40,7 @@ public static class Show
             text.Append(Grid(field));
 
         foreach (Ship ship in active.Select(go => go.GetComponent<Ship>()).Where(s => s != null && !s.IsOnField))
-            text.AppendLine("ship " + ship.name + " at " + ship.transform.position);
+            text.AppendLine("ship " + ship.name + " at " + ship.transform.position + " " + ship.AbilityHandler.Ability);
 
         return text.ToString();
     }
@@ -81,6 +81,8 @@ public static class Show
                 text.Append(Char(field.Grid[y, x], marks));
             text.AppendLine();
         }
+        foreach (Ship ship in field.Ships.Where(s => s.gameObject.activeInHierarchy && s.AbilityHandler.Ability != null))
+            text.AppendLine("  " + ship.AbilityHandler.Ability + " on the ship at " + ship.PositionP);
         return text.ToString();
     }
 

@@ -74,6 +74,64 @@ public class BotTests
         Assert.False(normal.Hits.AlreadyShooted(new Point(1, 1)));
         Assert.False(hard.Hits.AlreadyShooted(new Point(2, 2)));
     }
+
+    [Fact]
+    public void NormalCastsOnlyWithNoWoundedShip()
+    {
+        Field enemy = FieldWith("FourDeck", new Point(3, 3));
+        var bot = new NormalProbe(EmptyField(), enemy);
+        var wishes = Enumerable.Range(0, 200).Select(i => bot.WantToUseAbility()).ToList();
+        Assert.Contains(true, wishes);
+        Assert.Contains(false, wishes);
+
+        bot.HandleResults(enemy.Shot(new Point(4, 3)));
+        Assert.DoesNotContain(true, Enumerable.Range(0, 200).Select(i => bot.WantToUseAbility()));
+    }
+
+    private static EasyBot BotWith(ActiveAbility ability, Field enemy)
+    {
+        Field self = EmptyField();
+        Ship ship = Level.Dock.CreateShip("TwoDeck", Ship.Orientation.Horizontal);
+        ship.AbilityHandler.Ability = ability;
+        Assert.True(self.TrySet(ship, new Point(0, 0)));
+        return new EasyBot(self, enemy);
+    }
+
+    [Fact]
+    public void ABotsChargedStrikeFiresAtTheStartOfItsTurn()
+    {
+        TestMatch.Placement();
+        Field enemy = EmptyField();
+        var ability = new AoE5x5AsyncAbility();
+        EasyBot bot = BotWith(ability, enemy);
+        System.Func<int> fired = () => Point.PointsBetween(new Point(0, 0), new Point(9, 9)).Count(p => !enemy.PointToCell(p).SupportsShot);
+
+        bot.MakeShot();
+        Assert.Contains("invoking AoE5x5AsyncAbility", UnityEngine.Engine.Lines);
+        Assert.Equal(0, fired());
+        bot.MakeShot();
+        Assert.Equal(1, fired());
+        bot.MakeShot();
+        Assert.True(ability.Args.Results[0].All(p => !enemy.PointToCell(p).SupportsShot));
+    }
+
+    [Fact]
+    public void ABotsCastOffTheMapFallsBackToANormalShot()
+    {
+        TestMatch.Placement();
+        var grid = new short[10, 10];
+        foreach (Point p in Point.PointsBetween(new Point(0, 0), new Point(9, 9)))
+            grid[p.Y, p.X] = 1;
+        grid[0, 0] = 0;
+        Field enemy = Field.Create(new FieldConfig { Grid = grid, Tiles = new short[10, 10] });
+        var ability = new AoE4x4Ability();
+        EasyBot bot = BotWith(ability, enemy);
+
+        bot.MakeShot();
+
+        Assert.False(enemy.PointToCell(new Point(0, 0)).SupportsShot);
+        Assert.Same(ability, bot.SelfField.Ships[0].AbilityHandler.Ability);
+    }
 }
 
 public class FieldRuleTests
