@@ -91,11 +91,7 @@ public class MatchTests
         foreach (Ship ship in TestMatch.PlayerField.Ships.Take(sunk))
             ship.Health.Injure(ship.BodyLength);
 
-        Field enemy = TestMatch.EnemyField;
-        foreach (Ship ship in enemy.Ships.ToList())
-            for (int i = 0; i < ship.BodyLength; i++)
-                TestMatch.Click(enemy, ship.NthBodyPoint(i));
-        TestGame.Run("wait 0.1");
+        TestMatch.SinkEnemyFleet();
 
         Assert.Equal(Panels.GameOver, PanelHolder.Current.Type);
         Assert.Equal("player", PvEManager._winner);
@@ -108,23 +104,19 @@ public class MatchTests
     }
 
     [Fact]
-    public void ALossShowsDefeatSilentlyWhenSoundAndVibrationAreOff()
+    public void ALossShowsDefeatAndWithSoundAndVibrationOffNothingSoundsOrShakes()
     {
         TestMatch.Started();
         SoundScript._voiceOnOff = false;
         Vibration._vibroOnOff = false;
-        {
-            foreach (Ship ship in TestMatch.PlayerField.Ships)
-                ship.Health.Injure(ship.BodyLength);
+        TestMatch.Click(TestMatch.EnemyField, TestMatch.EnemyField.Ships[0].PositionP);
+        TestMatch.Lose();
 
-            TestMatch.Click(TestMatch.EnemyField, Water(TestMatch.EnemyField), 0.1f);
-
-            Assert.Equal(Panels.GameOver, PanelHolder.Current.Type);
-            Assert.Equal("bot", PvEManager._winner);
-            Assert.True(TestGame.Active("LoseBanner"));
-            Assert.Equal(0, Enumerable.Range(1, 3).Count(i => TestGame.Active("Star" + i)));
-            Assert.Equal(0, TestMatch.Said("AudioSource.Play LoseSound") + TestMatch.Said("Handheld.Vibrate"));
-        }
+        Assert.Equal(Panels.GameOver, PanelHolder.Current.Type);
+        Assert.Equal("bot", PvEManager._winner);
+        Assert.True(TestGame.Active("LoseBanner"));
+        Assert.Equal(0, Enumerable.Range(1, 3).Count(i => TestGame.Active("Star" + i)));
+        Assert.Equal(0, TestMatch.Said("AudioSource.Play LoseSound") + TestMatch.Said("Handheld.Vibrate") + TestMatch.Said("AudioSource.Play HitSound"));
     }
 
     [Theory]
@@ -133,9 +125,7 @@ public class MatchTests
     public void GameOverButtonsReloadTheScenes(string button, string scene)
     {
         TestMatch.Started();
-        foreach (Ship ship in TestMatch.PlayerField.Ships)
-            ship.Health.Injure(ship.BodyLength);
-        TestMatch.Click(TestMatch.EnemyField, Water(TestMatch.EnemyField), 0.1f);
+        TestMatch.Lose();
         Field before = TestMatch.EnemyField;
 
         TestGame.Run("press " + button);

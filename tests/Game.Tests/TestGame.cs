@@ -113,6 +113,24 @@ public static class TestMatch
                 && m.transform.position.x == v.x && m.transform.position.y == v.y);
     }
 
+    /// <summary>Clicks every cell of the enemy's ships: each a hit, so the turn never passes.</summary>
+    public static void SinkEnemyFleet()
+    {
+        foreach (Ship ship in EnemyField.Ships.ToList())
+            for (int i = 0; i < ship.BodyLength; i++)
+                Click(EnemyField, ship.NthBodyPoint(i));
+        TestGame.Run("wait 0.1");
+    }
+
+    /// <summary>Sinks the player's fleet, then misses, so the bot has won.</summary>
+    public static void Lose()
+    {
+        foreach (Ship ship in PlayerField.Ships)
+            ship.Health.Injure(ship.BodyLength);
+        Point water = Point.PointsBetween(new Point(0, 0), new Point(9, 9)).First(p => !EnemyField.PointToCell(p).HasShip);
+        Click(EnemyField, water, 0.1f);
+    }
+
     public static int Said(string line)
     {
         return Engine.Lines.Count(l => l == line);
