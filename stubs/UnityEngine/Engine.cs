@@ -507,7 +507,10 @@ namespace UnityEngine
             if (r.Wait is WaitForSeconds)
                 return Time + 1e-4f >= r.Until;
             if (r.Wait is WWW www)
-                return www.isDone;
+            {
+                www.Finish();
+                return true;
+            }
             if (r.Wait is Coroutine c)
                 return c.done;
             return FrameCount > r.Frame;

@@ -300,29 +300,27 @@ namespace UnityEngine
         internal bool done;
     }
 
-    /// <summary>A real HTTP GET of its URL; a coroutine that yields it waits until it ends.</summary>
+    /// <summary>
+    /// A real HTTP GET of its URL. A coroutine that yields it holds up its next frame until the
+    /// download ends, as the frames run faster than the network.
+    /// </summary>
     public class WWW
     {
-        private static readonly HttpClient Client = new HttpClient();
+        private static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private readonly System.Threading.Tasks.Task<string> _download;
 
         public WWW(string url)
         {
-            this.url = url;
             _download = Client.GetStringAsync(url);
         }
 
-        public string url { get; private set; }
-
-        public bool isDone { get { return _download.IsCompleted; } }
+        internal void Finish()
+        {
+            ((IAsyncResult)_download).AsyncWaitHandle.WaitOne();
+        }
 
         /// <summary>The body, or empty when the download failed.</summary>
         public string text { get { return _download.IsCompletedSuccessfully ? _download.Result : ""; } }
-
-        public string error
-        {
-            get { return _download.IsFaulted ? _download.Exception.GetBaseException().Message : null; }
-        }
     }
 }
 

@@ -38,6 +38,11 @@ public static class TestGame
         return Engine.SceneObjects.Where(go => go.name == name).Select(go => go.GetComponent<T>()).First(c => c != null);
     }
 
+    public static T[] FindAll<T>(string name) where T : Component
+    {
+        return Engine.SceneObjects.Where(go => go.name == name).Select(go => go.GetComponent<T>()).Where(c => c != null).ToArray();
+    }
+
     public static T Find<T>() where T : Component
     {
         return Engine.SceneObjects.Select(go => go.GetComponent<T>()).First(c => c != null);
