@@ -5,14 +5,16 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Starts a scene as the host does, with PlayerPrefs in a fresh folder, and runs host commands.
+/// Starts a scene as the host does, with no PlayerPrefs saved yet, and runs host commands.
 /// </summary>
 public static class TestGame
 {
     public static void Start(string scene, int seed = 1)
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        string prefs = Path.Combine(Path.GetTempPath(), "game-tests-prefs");
         Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", prefs);
+        Directory.CreateDirectory(prefs);
+        File.Delete(Path.Combine(prefs, "PlayerPrefs.json"));
         Engine.Reset();
         UnityEngine.Random.InitState(seed);
         // The game's statics as a fresh start of the program has them.
