@@ -38,8 +38,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>A RectTransform among the components takes the place of the Transform, as for UI objects.</summary>
         public GameObject(string name, params Type[] components)
         {
@@ -88,11 +86,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return components.OfType<T>().FirstOrDefault();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(type.IsInstanceOfType);
         }
 
         public T GetComponentInChildren<T>()
@@ -162,7 +155,7 @@ namespace UnityEngine
     /// Position and rotation. The world position is the parent's world position plus the local one;
     /// rotations are the object's own and do not turn its children.
     /// </summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform _parent;
@@ -204,11 +197,6 @@ namespace UnityEngine
                 if (newParent != null) newParent.children.Add(this);
             });
             if (worldPositionStays) position = world;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToList().GetEnumerator();
         }
     }
 

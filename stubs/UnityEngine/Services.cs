@@ -19,7 +19,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public Vector2 position;
     }
 
     /// <summary>A touch screen with one pointer, pressed and moved by the host.</summary>
@@ -33,7 +32,7 @@ namespace UnityEngine
 
         public static Touch[] touches
         {
-            get { return Engine.MouseDown ? new[] { new Touch { position = Engine.MousePosition } } : new Touch[0]; }
+            get { return Engine.MouseDown ? new[] { new Touch() } : new Touch[0]; }
         }
     }
 
@@ -113,9 +112,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material(Shader shader) { this.shader = shader; }
-
-        public Shader shader;
+        public Material(Shader shader) { }
     }
 
     public class Font : Object
