@@ -252,6 +252,8 @@ public static class Scenes
 
     public static void MapEditorScene()
     {
+        // The map editor is a desktop tool: its pointer is a mouse, with no touches.
+        Engine.TouchScreen = false;
         GameObject canvas = Obj("Canvas");
         MapEditor editor = Add<MapEditor>("MapEditor");
         editor.tilesData = editor.gameObject.AddComponent<TilesData>();

@@ -11,6 +11,7 @@ public class GameModeSelectionPanel : Panel {
 
     private int _lastClickedInd;
     private int _lastTextClicked;
+    private Material bwShader;
 
 
     void OnEnable() {
@@ -20,7 +21,9 @@ public class GameModeSelectionPanel : Panel {
     }
 
     public void DifficultyButton_Click(Image sender) {
-        var bwShader = new Material(blackNWhite);
+        // One grey material for the panel's life, made at the first click.
+        if (bwShader == null)
+            bwShader = new Material(blackNWhite);
 
         var txt = sender.gameObject.transform.GetComponentInChildren<Text>();
 

@@ -51,8 +51,9 @@ public class GameOverPanel : Panel {
             }
 
             // The prefs key and array slot are the level minus one. For example, level 3 with 2
-            // stars writes key "2" = 2. Quick games (level 0) and zero stars save nothing.
-            if (PvEManager.stars > 0 && Level.currLevel > 0) {
+            // stars writes key "2" = 2. Quick games (level 0), zero stars and a count below the one
+            // already saved save nothing.
+            if (PvEManager.stars > PlayerPrefs.GetInt((Level.currLevel - 1).ToString()) && Level.currLevel > 0) {
                 PlayerPrefs.SetInt((Level.currLevel - 1).ToString(), PvEManager.stars);
                 PrecacheManager.levelPassedPrefs[Level.currLevel - 1] = PvEManager.stars;
             }

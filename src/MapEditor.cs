@@ -114,9 +114,8 @@ public class MapEditor : MonoBehaviour
 
     private void MouseDown()
     {
-        // Paints only when exactly one touch is present, even though Update checks the mouse
-        // button.
-        if (Input.touches.Length != 1)
+        // Paints with the mouse button or a single touch; a multi-touch gesture paints nothing.
+        if (Input.touches.Length > 1)
             return;
         
         // A zero direction makes the raycast a point test at the cursor's world position.

@@ -49,7 +49,7 @@ public class Marker : MonoBehaviour
         // удаляем взаимоисключающие метки
         Erase(m =>
         {
-            return fm(m.PositionV(), v) && !m.Mine && !m.Wound;
+            return fm(m.PositionV(), v) && (!m.Mine && !m.Wound || mt == MarkType.Mine || mt == MarkType.Wound);
         });
 
         //находим метку, тип которой совпадает с типом аргумента, создаем ее, делаем видимой согласно аргументу, добавляем в список

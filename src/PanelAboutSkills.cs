@@ -61,10 +61,9 @@ public class PanelAboutSkills : MonoBehaviour
     }
 
     /// <summary>
-    /// GetKeyDown is polled per frame; checking it in FixedUpdate can miss presses or see them
-    /// twice.
+    /// GetKeyDown is polled once a frame, so a press is seen exactly once.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape) && abSkills.activeSelf)
             nextBtnClick();

@@ -34,12 +34,11 @@ public class Point
     }
 
     /// <summary>
-    /// Uses reference identity while Equals compares coordinates, so equal points can land in
-    /// different hash buckets.
+    /// Built from the coordinates, as Equals compares them, so equal points share a hash bucket.
     /// </summary>
     public override int GetHashCode()
     {
-        return base.GetHashCode();
+        return X * 31 + Y;
     }
 
     public static Point RandomInArea(Point p1, Point p2)

@@ -179,7 +179,7 @@ public class Ship : MonoBehaviour
         {
             MouseUp = null;
             MouseDown = null;
-            MouseUp = null;
+            MouseDrag = null;
             this.Visible(true);
             Dead(this);
         };

@@ -35,8 +35,8 @@ public class SplashScene : MonoBehaviour {
 	
 	
 	void precacheSound () {
-		// Stored 1 means on and 2 means off; any other value, including a missing key, leaves the
-		// current flag unchanged.
+		// Stored 1 means off and 2 means on, as SettingsBtn saves them; any other value, including a
+		// missing key, leaves the current flag unchanged.
 		if (PlayerPrefs.GetInt ("Sound") == 1) {
 			SoundScript._voiceOnOff = false; // ON
 		} else if (PlayerPrefs.GetInt ("Sound") == 2){ // ОФФ

@@ -50,8 +50,8 @@ public static class TransitionHelper
         {
 
             var relPos = destination - obj.transform.position;
-            var angle = Mathf.Atan2(relPos.y, relPos.x) * Mathf.Rad2Deg;
-            obj.transform.rotation = Quaternion.AngleAxis(angle, Vector3.up);
+            var angle = Mathf.Atan2(relPos.y, relPos.x) * Mathf.Rad2Deg - 90;
+            obj.transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
         }
         // The callback fires right away, before the animated rotation has finished.
         if(callback != null)

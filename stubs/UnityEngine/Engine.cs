@@ -28,6 +28,8 @@ namespace UnityEngine
 
         internal static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
         internal static bool MouseDown;
+        /// <summary>True for a phone; false for a desktop, whose pointer is a mouse.</summary>
+        public static bool TouchScreen = true;
         internal static Vector3 MousePosition;
         internal static float Time;
         internal static int FrameCount;
@@ -110,6 +112,7 @@ namespace UnityEngine
             _pendingScene = null;
             _pressed = null;
             _pressQueued = _moveQueued = _releaseQueued = MouseDown = false;
+            TouchScreen = true;
             _keysQueued.Clear();
             KeysDown.Clear();
             QuitRequested = false;

@@ -21,7 +21,8 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>A touch screen with one pointer, pressed and moved by the host.</summary>
+    /// <summary>A touch screen with one pointer, pressed and moved by the host; a mouse, with no touches, where
+    /// Engine.TouchScreen is false.</summary>
     public static class Input
     {
         public static Vector3 mousePosition { get { return Engine.MousePosition; } }
@@ -32,7 +33,7 @@ namespace UnityEngine
 
         public static Touch[] touches
         {
-            get { return Engine.MouseDown ? new[] { new Touch() } : new Touch[0]; }
+            get { return Engine.TouchScreen && Engine.MouseDown ? new[] { new Touch() } : new Touch[0]; }
         }
     }
 

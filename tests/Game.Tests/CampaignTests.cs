@@ -60,6 +60,21 @@ public class CampaignTests
         Assert.Equal("HalfFilled LeftStarOn CenterStarOn RightStarOn", Lit("Mission1"));
         Assert.Equal("Filled BigStar", Lit("Mission2"));
     }
+
+    [Fact]
+    public void AReplayWonWithFewerStarsKeepsTheBest()
+    {
+        TestGame.Start("SplashScene");
+        PlayerPrefs.SetInt("0", 3);
+        Engine.LoadScene("MainScene");
+        TestGame.Run("press Campaign", "press Mission1", "wait 0.5", "press Auto", "press Play", "press Next", "wait 1");
+        foreach (Ship ship in TestMatch.PlayerField.Ships.Skip(1))
+            ship.Health.Injure(ship.BodyLength);
+        TestMatch.SinkEnemyFleet();
+
+        Assert.Equal(1, PvEManager.stars);
+        Assert.Equal(3, PlayerPrefs.GetInt("0"));
+    }
 }
 
 public class SettingsTests

@@ -41,6 +41,37 @@ public class MatchTests
     }
 
     [Fact]
+    public void AMineOrWoundMarkReplacesEitherOnItsCell()
+    {
+        TestMatch.Started();
+        Field enemy = TestMatch.EnemyField;
+        Vector3 v = enemy.PointToCell(new Point(0, 0)).PositionV();
+        v[2] = -1f;
+
+        Level.Marker.SetMark(MarkType.Mine, v);
+        Level.Marker.SetMark(MarkType.Wound, v);
+        Level.Marker.SetMark(MarkType.Wound, v);
+
+        Assert.Equal(0, TestMatch.MarksOn(enemy, new Point(0, 0), MarkType.Mine));
+        Assert.Equal(1, TestMatch.MarksOn(enemy, new Point(0, 0), MarkType.Wound));
+    }
+
+    [Fact]
+    public void AHiddenCannonTurnsToItsTargetAsAShownOneDoes()
+    {
+        TestMatch.Started();
+        Ship[] ships = TestMatch.PlayerField.Ships.Take(2).ToArray();
+        Cannon[] cannons = ships.Select(s => s.GetComponentInChildren<Cannon>()).ToArray();
+        cannons[1].gameObject.SetActive(false);
+
+        for (int i = 0; i < 2; i++)
+            ships[i].GetComponent<CannonHandler>().RotateCannonsTo(cannons[i].transform.position + new Vector3(1, 0));
+        TestGame.Run("wait 1");
+
+        Assert.All(cannons, c => Assert.Equal(270, c.transform.rotation.eulerAngles.z, 1));
+    }
+
+    [Fact]
     public void ASunkShipShowsAndItsSurroundingsAreMissed()
     {
         TestMatch.Started();

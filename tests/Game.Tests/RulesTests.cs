@@ -29,6 +29,12 @@ public class PointTests
         var points = Point.PointsBetween(new Point(1, 1), new Point(0, 0)).Select(p => p.ToString());
         Assert.Equal(new[] { "(0,0)", "(1,0)", "(0,1)", "(1,1)" }, points);
     }
+
+    [Fact]
+    public void EqualPointsAreOneKey()
+    {
+        Assert.Single(new[] { new Point(2, 5), new Point(2, 5) }.Distinct());
+    }
 }
 
 public class EnumHelperTests
