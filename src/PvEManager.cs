@@ -24,7 +24,7 @@ public class PvEManager : IGameManager
     {
         _currentPlayer = 0;
         IEnumerable<FieldConfig> fieldConfigs = MissionFactory.Current.FieldConfigs;
-        bi<Field, Field> fields = new bi<Field, Field>(Field.Create(fieldConfigs.First()), Field.Create(fieldConfigs.Last()));
+        Pair<Field, Field> fields = new Pair<Field, Field>(Field.Create(fieldConfigs.First()), Field.Create(fieldConfigs.Last()));
 
         // The order matters: index 0 is always the human and index 1 the bot. AnyFieldWithoutShips
         // and the position array in LockFields depend on this.

@@ -1,9 +1,9 @@
 /// <summary>
 /// A pair of values, set once by the constructor.
 /// </summary>
-public class bi<TLeft, TRight>
+public class Pair<TLeft, TRight>
 {
-    public bi(TLeft left, TRight right)
+    public Pair(TLeft left, TRight right)
     {
         Left = left;
         Right = right;
