@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ButtonClickedSound : MonoBehaviour
 {
-    public static AudioSource shSound;
+    public static AudioSource shotSound;
     public static AudioSource loseSound;
     public static AudioSource winSound;
 
@@ -15,7 +15,7 @@ public class ButtonClickedSound : MonoBehaviour
 
     void Awake()
     {
-        shSound = shotSource;
+        shotSound = shotSource;
         loseSound = loseSource;
         winSound = winSource;
     }

@@ -146,24 +146,24 @@ public class Cell : MonoBehaviour
 
         if (Ship != null)
         {
-            Vector3 vrr = MonoBehelper.PositionV(this);
-            vrr[2] = -1f;
-            Level.Marker.SetMark(MarkType.Wound, vrr, true);
+            Vector3 markPosition = MonoBehelper.PositionV(this);
+            markPosition[2] = -1f;
+            Level.Marker.SetMark(MarkType.Wound, markPosition, true);
             Ship.Wound();
             if (SoundScript._voiceOnOff == true)
             {
-                ButtonClickedSound.shSound.Play();
+                ButtonClickedSound.shotSound.Play();
             }
         }
         else if (player)
         {
-            StartCoroutine(ol());
+            StartCoroutine(MarkMissAfterComputerTurn());
         }
         else
         {
-            Vector3 vrr = MonoBehelper.PositionV(this);
-            vrr[2] = -1f;
-            Level.Marker.SetMark(MarkType.Miss, vrr, true);
+            Vector3 markPosition = MonoBehelper.PositionV(this);
+            markPosition[2] = -1f;
+            Level.Marker.SetMark(MarkType.Miss, markPosition, true);
         }
 
         RemoveFlag(State.Shotable);
@@ -173,7 +173,7 @@ public class Cell : MonoBehaviour
     /// Blocks input for a random 0.75 to 1.5 seconds while showing the computer's turn, then
     /// restores the player's turn and draws the miss mark.
     /// </summary>
-    public IEnumerator ol()
+    public IEnumerator MarkMissAfterComputerTurn()
     {
         InGameLocalisation.ChangeShipsNdTurnTxt("CompMove");
         PanelAboutSkills.turnClocksON();
@@ -183,9 +183,9 @@ public class Cell : MonoBehaviour
         InGameLocalisation.ChangeShipsNdTurnTxt("YourMove");
         PanelAboutSkills.turnClocksOff();
         InGameController.permissionCollider = true;
-        Vector3 vrr = MonoBehelper.PositionV(this);
-        vrr[2] = -1f;
-        Level.Marker.SetMark(MarkType.Miss, vrr, true);
+        Vector3 markPosition = MonoBehelper.PositionV(this);
+        markPosition[2] = -1f;
+        Level.Marker.SetMark(MarkType.Miss, markPosition, true);
     }
 
     private void AddFlag(State flags)

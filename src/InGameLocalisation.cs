@@ -8,16 +8,16 @@ using UnityEngine.UI;
 public class InGameLocalisation : MonoBehaviour
 {
     public Text Auto, Play, Win, Lose, QMainMenu, Yes, No;
-    public static Text ololo = null;
-    public static Image lala;
+    public static Text SkillText = null;
+    public static Image SkillBackground;
     public static Text ShipsNdTurn;
 
     public static bool textSkill = false;
 
     void Start()
     {
-        ololo = GameObject.FindGameObjectWithTag("SkillTxt").GetComponent<Text>();
-        lala = GameObject.FindGameObjectWithTag("Oblozhka").GetComponent<Image>();
+        SkillText = GameObject.FindGameObjectWithTag("SkillTxt").GetComponent<Text>();
+        SkillBackground = GameObject.FindGameObjectWithTag("Oblozhka").GetComponent<Image>();
         ShipsNdTurn = GameObject.FindGameObjectWithTag("SNT").GetComponent<Text>();
 
         Auto.text = Localisation.GetString("Auto");
@@ -38,26 +38,26 @@ public class InGameLocalisation : MonoBehaviour
     {
         switch (txt)
         {
-            case "AoE5x5AsyncAbility": ololo.text = Localisation.GetString("5x5");
-                lala.color = new Color(1, 1, 1, 1);
+            case "AoE5x5AsyncAbility": SkillText.text = Localisation.GetString("5x5");
+                SkillBackground.color = new Color(1, 1, 1, 1);
                 break;
-            case "AoE4x4Ability": ololo.text = Localisation.GetString("4x4");
-                lala.color = new Color(1, 1, 1, 1);
+            case "AoE4x4Ability": SkillText.text = Localisation.GetString("4x4");
+                SkillBackground.color = new Color(1, 1, 1, 1);
                 break;
-            case "TorpedoAbility": ololo.text = Localisation.GetString("Torpedo");
-                lala.color = new Color(1, 1, 1, 1);
+            case "TorpedoAbility": SkillText.text = Localisation.GetString("Torpedo");
+                SkillBackground.color = new Color(1, 1, 1, 1);
                 break;
-            case "SonarAbility": ololo.text = Localisation.GetString("Sonar");
-                lala.color = new Color(1, 1, 1, 1);
+            case "SonarAbility": SkillText.text = Localisation.GetString("Sonar");
+                SkillBackground.color = new Color(1, 1, 1, 1);
                 break;
-            case "MinesAbility": ololo.text = Localisation.GetString("Mines");
-                lala.color = new Color(1, 1, 1, 1);
+            case "MinesAbility": SkillText.text = Localisation.GetString("Mines");
+                SkillBackground.color = new Color(1, 1, 1, 1);
                 break;
-            case "NoneSkill": ololo.text = Localisation.GetString("NoneSkill");
-                lala.color = new Color(1, 1, 1, 1);
+            case "NoneSkill": SkillText.text = Localisation.GetString("NoneSkill");
+                SkillBackground.color = new Color(1, 1, 1, 1);
                 break;
-            case "prost": ololo.text = " ";
-                lala.color = new Color(1, 1, 1, 0);
+            case "prost": SkillText.text = " ";
+                SkillBackground.color = new Color(1, 1, 1, 0);
                 break;
             default:
                 break;
