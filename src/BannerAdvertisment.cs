@@ -8,16 +8,11 @@ using AppodealAds.Unity.Common;
 /// </summary>
 public class BannerAdvertisment : IAdvertisment, IBannerAdListener
 {
-    /// <summary>
-    /// The ad type that the scripts show and hide as their banner.
-    /// </summary>
-    private const int BannerAdType = 16;
-
     public event Action<IAdvertisment> Appeared;
 
     public void Close()
     {
-        Appodeal.hide(BannerAdType);
+        Appodeal.hide(InGameController.BannerAdType);
     }
 
     public void onBannerShown()

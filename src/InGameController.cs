@@ -5,7 +5,7 @@ public class InGameController : MonoBehaviour {
 	/// <summary>
 	/// Appodeal ad type passed to every banner show and hide call.
 	/// </summary>
-	private const int BannerAdType = 16;
+	public const int BannerAdType = 16;
 
 	public static bool gameMode = false;
 

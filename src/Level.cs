@@ -20,9 +20,9 @@ public class Level : MonoBehaviour
 
     void Awake()
     {
-        // The value 16 is passed to both show and hide, so the same ad placement is shown here and
+        // The same ad type is passed to both show and hide, so the placement shown here is the one
         // hidden on pause.
-        Appodeal.show(16);
+        Appodeal.show(InGameController.BannerAdType);
     }
 
 
@@ -172,7 +172,7 @@ public class Level : MonoBehaviour
             (PanelHolder.Current as PausePanel).LastPanel = lp;
             InGameController.permissionCollider = false;
             //	START Appodeal 
-            Appodeal.hide(16);
+            Appodeal.hide(InGameController.BannerAdType);
             //	EBD Appodeal
         }
     }

@@ -114,7 +114,7 @@ public class PrepareManager
             InGameLocalisation.ChangeTxtSkill("NoneSkill");
             PanelAboutSkills.abSkills.SetActive(true);
             InGameController.permissionCollider = false;
-            AppodealAds.Unity.Api.Appodeal.hide(16);
+            AppodealAds.Unity.Api.Appodeal.hide(InGameController.BannerAdType);
         }
         else
         {
