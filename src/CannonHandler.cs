@@ -47,7 +47,7 @@ public class CannonHandler : MonoBehaviour
         cannonInstances = new List<Cannon>();
         foreach (Settings settings in Cannons)
         {
-            Cannon instance = Instantiate(settings.CannonPrefab, Vector3.zero, Quaternion.identity) as Cannon;
+            Cannon instance = Instantiate(settings.CannonPrefab, Vector3.zero, Quaternion.identity);
             // Passing false keeps the local zero position and identity rotation, so each cannon
             // sits at its placeholder's origin.
             instance.transform.SetParent(settings.CannonPlaceholder.transform, false);

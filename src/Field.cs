@@ -143,7 +143,7 @@ public class Field : MonoBehaviour
     /// <returns>Created field.</returns>
     public static Field Create(FieldConfig config)
     { 
-        Field handler = Instantiate(Level.FieldPrefab, new Vector3(), Quaternion.identity) as Field;
+        Field handler = Instantiate(Level.FieldPrefab, new Vector3(), Quaternion.identity);
 
         handler.Grid = GetGrid(handler, config);
 

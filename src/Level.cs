@@ -46,7 +46,7 @@ public class Level : MonoBehaviour
 
     public static IDock Dock
     {
-        get { return (IDock)Instance.dock; }
+        get { return Instance.dock; }
     }
 
     public static Marker Marker
@@ -137,7 +137,7 @@ public class Level : MonoBehaviour
 
         InGameController.permissionCollider = true;
         _gmanager = new PvEManager();
-        _gmanager.GameOver += new Action<IGameManager, GameEventArgs>(GameManager_GameOver);
+        _gmanager.GameOver += GameManager_GameOver;
         _gmanager.StartGame();
     }
 

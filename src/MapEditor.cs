@@ -68,7 +68,7 @@ public class MapEditor : MonoBehaviour
 
     private void Create(FieldConfig config)
     {
-        fieldHolder = Instantiate(fieldPrefab, Vector3.zero, Quaternion.identity) as Field;
+        fieldHolder = Instantiate(fieldPrefab, Vector3.zero, Quaternion.identity);
         fieldHolder.Grid = Field.GetGrid(fieldHolder, config);
         fieldHolder.transform.position = new Vector3(-7.28f, 4.13f, 0 );
 

@@ -54,7 +54,7 @@ public class Marker : MonoBehaviour
 
         //находим метку, тип которой совпадает с типом аргумента, создаем ее, делаем видимой согласно аргументу, добавляем в список
         var mark = markTypes.Single(m => m.Type.Equals(mt));
-        var newMark = Instantiate(mark, v, Quaternion.identity) as Mark;
+        var newMark = Instantiate(mark, v, Quaternion.identity);
         newMark.Visible(isVisible);
         marks.Add(newMark);
     }

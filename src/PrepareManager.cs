@@ -68,8 +68,8 @@ public class PrepareManager
 
     private void HandleShip(Ship ship)
     {
-        ship.MouseDown += new System.Action<Ship>(Ship_MouseDown);
-        ship.MouseUp += new System.Action<Ship>(Ship_MouseUp);
+        ship.MouseDown += Ship_MouseDown;
+        ship.MouseUp += Ship_MouseUp;
         ship.Dragging = true;
         ship.Visible(true);
         _ships.Add(ship);
@@ -177,8 +177,7 @@ public class PrepareManager
 
     private void SetOrReturn(Ship ship)
     {
-        if (CanSet(ship)) ;
-        else
+        if (!CanSet(ship))
         {
             _dock.ReturnBack(ship);
         }
@@ -202,8 +201,7 @@ public class PrepareManager
         int currentDecks = _ships.Where(s => s.IsOnField).Sum(s => s.BodyLength);
         bool isCountAllowed = MissionFactory.Current.Limit >= currentDecks + ship.BodyLength;
         // TrySet runs only when the budget allows, thanks to the short-circuit &&.
-        bool setResult = isCountAllowed && _field.TrySet(ship);
-        return setResult;
+        return isCountAllowed && _field.TrySet(ship);
     }
 
     private bool DuplicateRequired(Ship ship)
@@ -257,9 +255,9 @@ public class PrepareManager
     {
         foreach (Ship ship in _ships)
         {
-            ship.MouseDrag -= new System.Action<Ship>(Ship_MouseDown);
-            ship.MouseUp -= new System.Action<Ship>(Ship_MouseUp);
-            ship.MouseDown -= new System.Action<Ship>(Ship_MouseDown);
+            ship.MouseDrag -= Ship_MouseDown;
+            ship.MouseUp -= Ship_MouseUp;
+            ship.MouseDown -= Ship_MouseDown;
         }
     }
 
@@ -292,8 +290,8 @@ public class PrepareManager
         foreach (Ship s in _ships.Where(s => !s.Fixed))
         {
             s.Highlight(val);
-            if (val) s.MouseDrag += new System.Action<Ship>(Rotator);
-            else s.MouseDrag -= new System.Action<Ship>(Rotator);
+            if (val) s.MouseDrag += Rotator;
+            else s.MouseDrag -= Rotator;
         }
         _rotationMode = val;
     }

@@ -14,21 +14,20 @@ namespace Crosspromo
                 // Takes the second top-level node, which assumes the document starts with an XML
                 // declaration followed by the root element.
                 var nodes = PushCampaignXML.ChildNodes[1];
-                foreach (var node in nodes)
+                foreach (XmlNode node in nodes)
                 {
                     var PC = new PushCampaign();
-                    var node1 = (XmlNode) node;
                     // A missing child element makes the indexer return null and throws
                     // NullReferenceException, which the XmlException handler does not catch.
-                    PC.AppName = node1["AppName"].InnerText;
-                    PC.ButtonText = node1["ButtonText"].InnerText;
-                    PC.ButtonURL = node1["ButtonURL"].InnerText;
-                    PC.ImageURL = node1["ImageURL"].InnerText;
-                    PC.PromoText = node1["PromoText"].InnerText;
-                    PC.PushCampaignId = node1["Id"].InnerText;
+                    PC.AppName = node["AppName"].InnerText;
+                    PC.ButtonText = node["ButtonText"].InnerText;
+                    PC.ButtonURL = node["ButtonURL"].InnerText;
+                    PC.ImageURL = node["ImageURL"].InnerText;
+                    PC.PromoText = node["PromoText"].InnerText;
+                    PC.PushCampaignId = node["Id"].InnerText;
                     // A non-numeric ShowCount throws FormatException, which also escapes this
                     // method.
-                    PC.ShowCount = int.Parse(node1["ShowCount"].InnerText);
+                    PC.ShowCount = int.Parse(node["ShowCount"].InnerText);
 
                     PushCampaignsList.Add(PC);
                 }
@@ -48,16 +47,15 @@ namespace Crosspromo
             {
                 // Same layout rule as push campaigns: the declaration comes first, then the root.
                 var nodes = CrossLinksXML.ChildNodes[1];
-                foreach (var node in nodes)
+                foreach (XmlNode node in nodes)
                 {
                     var CL = new CrossLink();
-                    var node1 = (XmlNode)node;
-                    CL.AppName = node1["AppName"].InnerText;
-                    CL.BundleName = node1["BundleName"].InnerText;
-                    CL.ButtonText = node1["ButtonText"].InnerText;
-                    CL.ButtonURL = node1["ButtonURL"].InnerText;
-                    CL.ImageURL = node1["ImageURL"].InnerText;
-                    CL.PromoText = node1["PromoText"].InnerText;
+                    CL.AppName = node["AppName"].InnerText;
+                    CL.BundleName = node["BundleName"].InnerText;
+                    CL.ButtonText = node["ButtonText"].InnerText;
+                    CL.ButtonURL = node["ButtonURL"].InnerText;
+                    CL.ImageURL = node["ImageURL"].InnerText;
+                    CL.PromoText = node["PromoText"].InnerText;
 
                     CrossLinksList.Add(CL);
                 }
@@ -76,11 +74,10 @@ namespace Crosspromo
 			{
 				// Only the last child node is kept; each iteration replaces the banner.
 				var nodes = BannerXML.ChildNodes[1];
-				foreach (var node in nodes)
+				foreach (XmlNode node in nodes)
 				{
 					
-					var node1 = (XmlNode)node;
-					banner = new Banner { ButtonURL = node1["ButtonURL"].InnerText, ImageURL = node1["ImageURL"].InnerText};
+					banner = new Banner { ButtonURL = node["ButtonURL"].InnerText, ImageURL = node["ImageURL"].InnerText};
 				}
 			}
 			catch (XmlException exception)
