@@ -11,7 +11,7 @@ public class GameModeSelectionPanel : Panel {
 
     private int _lastClickedInd;
     private int _lastTextClicked;
-    private Material bwShader;
+    private Material bwMaterial;
 
 
     void OnEnable() {
@@ -22,15 +22,15 @@ public class GameModeSelectionPanel : Panel {
 
     public void DifficultyButton_Click(Image sender) {
         // One grey material for the panel's life, made at the first click.
-        if (bwShader == null)
-            bwShader = new Material(blackNWhite);
+        if (bwMaterial == null)
+            bwMaterial = new Material(blackNWhite);
 
         var txt = sender.gameObject.transform.GetComponentInChildren<Text>();
 
         // Every button and label is greyed with one shared material. The sender then gets null, so
         // only the chosen one keeps its normal look.
-        this.buttonBackground.ForEach(btn => { btn.material = bwShader; });
-        this.buttonText.ForEach(tixt => { tixt.material = bwShader; });
+        this.buttonBackground.ForEach(btn => { btn.material = bwMaterial; });
+        this.buttonText.ForEach(text => { text.material = bwMaterial; });
 
         sender.material = null;
         txt.material = null;

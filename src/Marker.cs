@@ -41,7 +41,7 @@ public class Marker : MonoBehaviour
     {
         // Compares only x and y with exact float equality, so marks must be placed at identical
         // positions to count as the same cell.
-        Func<Vector3, Vector3, bool> fm = (v1, v2) =>
+        Func<Vector3, Vector3, bool> samePosition = (v1, v2) =>
         {
             return v1.x.Equals(v2.x) && v1.y.Equals(v2.y);
         };
@@ -49,7 +49,7 @@ public class Marker : MonoBehaviour
         // удаляем взаимоисключающие метки
         Erase(m =>
         {
-            return fm(m.PositionV(), v) && (!m.Mine && !m.Wound || mt == MarkType.Mine || mt == MarkType.Wound);
+            return samePosition(m.PositionV(), v) && (!m.Mine && !m.Wound || mt == MarkType.Mine || mt == MarkType.Wound);
         });
 
         //находим метку, тип которой совпадает с типом аргумента, создаем ее, делаем видимой согласно аргументу, добавляем в список

@@ -14,7 +14,7 @@ public class PrepareManager
     /// Shared across instances. It holds the real time of the last accepted auto-place click, so a
     /// new manager still waits out the previous manager's half-second window.
     /// </summary>
-    public static float timeForWhile;
+    public static float lastAutoLocateTime;
     private bool _rotationMode;
 
     private List<Ship> _ships;
@@ -137,9 +137,9 @@ public class PrepareManager
     {
         // Clicks arriving within 0.5 s of the last accepted one are dropped. For example, with a
         // last accept at 10.0 s, a click at 10.4 s is ignored and one at 10.6 s runs.
-        if (timeForWhile + .5f < Time.realtimeSinceStartup)
+        if (lastAutoLocateTime + .5f < Time.realtimeSinceStartup)
         {
-            timeForWhile = Time.realtimeSinceStartup;
+            lastAutoLocateTime = Time.realtimeSinceStartup;
             AutoLocateCode();
         }
 
