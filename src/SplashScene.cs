@@ -38,17 +38,17 @@ public class SplashScene : MonoBehaviour {
 		// Stored 1 means off and 2 means on, as SettingsBtn saves them; any other value, including a
 		// missing key, leaves the current flag unchanged.
 		if (PlayerPrefs.GetInt ("Sound") == 1) {
-			SoundScript._voiceOnOff = false; // ON
-		} else if (PlayerPrefs.GetInt ("Sound") == 2){ // ОФФ
-			SoundScript._voiceOnOff = true; // ОФФ
+			SoundScript._voiceOnOff = false;
+		} else if (PlayerPrefs.GetInt ("Sound") == 2){
+			SoundScript._voiceOnOff = true;
 		}
 	}
 	
 	void precacheVibro () {
 		if (PlayerPrefs.GetInt ("Vibro") == 1) {
-			Vibration._vibroOnOff = false; // ON
-		} else if (PlayerPrefs.GetInt ("Vibro") == 2){ // ОФФ
-			Vibration._vibroOnOff = true; // ОФФ
+			Vibration._vibroOnOff = false;
+		} else if (PlayerPrefs.GetInt ("Vibro") == 2){
+			Vibration._vibroOnOff = true;
 		}
 	}
 
