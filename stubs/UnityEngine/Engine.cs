@@ -74,12 +74,7 @@ namespace UnityEngine
         /// <summary>Destroys the current scene's objects and builds the named scene at once.</summary>
         public static void LoadScene(string sceneName)
         {
-            _pendingScene = null;
-            foreach (GameObject go in _scene.ToList())
-                go.destroyed = true;
-            _scene.Clear();
-            _routines.Clear();
-            _pressed = null;
+            ClearScene();
             SceneName = sceneName;
 
             _building = true;
@@ -106,11 +101,7 @@ namespace UnityEngine
         /// <summary>Clears the scene, the input and the printed lines, for a test to start afresh.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in _scene) go.destroyed = true;
-            _scene.Clear();
-            _routines.Clear();
-            _pendingScene = null;
-            _pressed = null;
+            ClearScene();
             _pressQueued = _moveQueued = _releaseQueued = MouseDown = false;
             TouchScreen = true;
             _keysQueued.Clear();
@@ -119,6 +110,17 @@ namespace UnityEngine
             Lines.Clear();
             Errors.Clear();
             PlayerPrefs.Forget();
+        }
+
+        /// <summary>Destroys the scene's objects and drops its coroutines, the pressed object and a pending load.</summary>
+        private static void ClearScene()
+        {
+            foreach (GameObject go in _scene)
+                go.destroyed = true;
+            _scene.Clear();
+            _routines.Clear();
+            _pendingScene = null;
+            _pressed = null;
         }
         #endregion
 
